@@ -138,7 +138,7 @@ public class PalletJack : MonoBehaviour
 			{
 				myObject.transform.parent = other.transform;
 				myObject.GetComponent<BoxCollider>().enabled = false;
-				myObject.transform.DORotate(new Vector3(loaderPlacePos.transform.rotation.x, loaderPlacePos.transform.rotation.y, loaderPlacePos.transform.rotation.z), 2, RotateMode.Fast);
+				myObject.transform.DORotate(new Vector3(loaderPlacePos.transform.eulerAngles.x, loaderPlacePos.transform.eulerAngles.y, loaderPlacePos.transform.eulerAngles.z), 2, RotateMode.Fast);
 				myObject.transform.DOMove(loaderPlacePos.transform.position, 1, false).OnComplete(() =>
 				{
 					// Levels 9 and 3 keep the player on the pallet jack after the hand-over.

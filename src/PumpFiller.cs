@@ -7,6 +7,7 @@
  */
 using UnityEngine;
 using DG.Tweening;
+using com.ootii.Cameras;
 /// <summary>
 /// Attach this script with Pump
 /// </summary>
