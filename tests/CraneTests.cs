@@ -9,7 +9,7 @@ public class CraneTests : SceneTest
 	{
 		crane = Make<MobileTowerCrane>();
 		crane.minBody = -2;
-		crane.maxBody = 2;
+		crane.maxBody = 3;
 		crane.minLBow = -3;
 		crane.maxLBow = 3;
 		// The extension parts are turned so that their local back runs along the parent's X.
@@ -52,7 +52,7 @@ public class CraneTests : SceneTest
 		Assert.InRange(crane.rope.transform.localScale.y, 0.01652f, 0.01663f);
 		States(1);
 		Engine.Play(4);
-		Assert.InRange(Signed(crane.body.localEulerAngles.y), 1.99f, 2.41f);
+		Assert.InRange(Signed(crane.body.localEulerAngles.y), 2.99f, 3.41f);
 		Assert.InRange(Signed(crane.lBow.localEulerAngles.z), 2.99f, 3.31f);
 		Assert.InRange(crane.extendPart1.transform.localPosition.x, 0, 0.021f);
 		Assert.InRange(crane.rope.transform.localScale.y, 0.0055f, 0.00562f);

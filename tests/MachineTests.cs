@@ -7,8 +7,8 @@ public class MachineTests : SceneTest
 	public void ConveyorScrollsItsOwnMaterial()
 	{
 		MoveOfset conveyor = Make<MoveOfset>(typeof(Renderer));
-		Engine.Play(1);
-		Assert.Equal(0.5f, conveyor.GetComponent<Renderer>().material.GetTextureOffset("_MainTex").x, 3);
+		Engine.Play(2);
+		Assert.Equal(1f, conveyor.GetComponent<Renderer>().material.GetTextureOffset("_MainTex").x, 3);
 	}
 
 	[Theory]
@@ -19,11 +19,14 @@ public class MachineTests : SceneTest
 	{
 		Preferences.Instance.Level = level;
 		PumpFiller pump = Make<PumpFiller>();
+		pump.controlsParent.SetActive(true);
 		Engine.Play(0.02f);
 		Assert.Equal(level != 5, pump.controlsParent.activeSelf);
+		pump.controlsParent.SetActive(false);
 		Engine.Play(10);
 		Assert.Equal(level == 9, game.blinkScreen.activeSelf);
 		Engine.Play(1.5f);
+		Assert.Equal(level == 9, pump.controlsParent.activeSelf);
 		Assert.Equal(level == 9, cameraRig.Anchor == pump.part2.transform);
 		Assert.Equal(level == 9, mission.briefing.activeSelf);
 	}
