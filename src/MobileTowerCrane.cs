@@ -60,7 +60,7 @@ public class MobileTowerCrane : MonoBehaviour
 		{
 			hook.transform.position = followPoint.transform.position;
 			hook.transform.rotation = followPoint.transform.rotation;
-			rope.transform.rotation = new Quaternion(0, rope.transform.rotation.y, 0, 0);
+			rope.transform.rotation = new Quaternion(0, rope.transform.rotation.y, 0, rope.transform.rotation.w);
 			if (StateBody == 1 || StateBody == -1 || StateLBow == 1 || StateLBow == -1 || StateExtexShrink == 1 || StateExtexShrink == -1 || DownUpStat == 1 || DownUpStat == -1)
 			{
 				audioSource.enabled = true;

@@ -149,8 +149,9 @@ public class PalletJack : MonoBehaviour
 					}
 				});
 				// Clearing the reference means the lifter's bottom-limit release no longer applies
-				// to this object.
+				// to this object, and the forks are free to pick up the next one.
 				myObject = null;
+				picked = false;
 			}
 		}
 		else if (other.gameObject.name == "Truck")

@@ -65,7 +65,7 @@ public class ProgressBar : MonoBehaviour
 			progressCount.text = ((int)(fillImage.fillAmount * 100)).ToString() + "%";
 
 			// This check runs on every tween update, so once the threshold is met the branch runs
-			// on each update frame during the 2-second tween.
+			// on each update frame during the 2-second tween; the completion is scheduled once.
 			if (percentage >= completeValue)
 			{
 				if (Preferences.Instance.Level == 12)
@@ -74,7 +74,7 @@ public class ProgressBar : MonoBehaviour
 					allControls.SetActive(false);
 					craneConstrols.SetActive(false);
 				}
-				else
+				else if (!IsInvoking("WaitInComplete"))
 				{
 					Invoke("WaitInComplete", 2f);
 				}

@@ -31,7 +31,7 @@ public class PumpFiller : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		if (Preferences.Instance.Level == 5)
+		if (Preferences.Instance.Level == 5 || Preferences.Instance.Level == 9)
 		{
 			controlsParent.SetActive(false);
 		}

@@ -246,6 +246,7 @@ namespace UnityEngine
 
 		public static void print(object message) => Console.WriteLine(message);
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
+		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == this && i.method == methodName);
 		public Coroutine StartCoroutine(IEnumerator routine) => new Coroutine(this, routine);
 
 		internal void Call(string methodName, object value = null)

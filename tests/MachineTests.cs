@@ -21,7 +21,7 @@ public class MachineTests : SceneTest
 		PumpFiller pump = Make<PumpFiller>();
 		pump.controlsParent.SetActive(true);
 		Engine.Play(0.02f);
-		Assert.Equal(level != 5, pump.controlsParent.activeSelf);
+		Assert.Equal(level == 1, pump.controlsParent.activeSelf);
 		pump.controlsParent.SetActive(false);
 		Engine.Play(10);
 		Assert.Equal(level == 9, game.blinkScreen.activeSelf);

@@ -118,6 +118,7 @@ public class PalletJackTests : SceneTest
 		Assert.Equal(!passes, jackCar.canControl);
 		Assert.Equal(passes ? loader.transform : null, playerCam.playerCar);
 		Assert.Equal(passes ? "Drive to the construction site" : null, mission.txtStory.text);
+		Assert.False(Touch(jack, "OnCollisionEnter", "Next", "PickAble").GetComponent<BoxCollider>().enabled);
 	}
 
 	[Fact]

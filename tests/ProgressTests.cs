@@ -50,6 +50,9 @@ public class ProgressTests : SceneTest
 		Assert.False(game.levelCompleteScreen.activeSelf);
 		Engine.Play(0.02f);
 		Assert.True(game.levelCompleteScreen.activeSelf);
+		game.levelCompleteScreen.SetActive(false);
+		Engine.Play(1);
+		Assert.False(game.levelCompleteScreen.activeSelf);
 	}
 
 	[Fact]
