@@ -38,7 +38,7 @@ public class Player : MonoBehaviour
 
 	void DestroyPlayer()
 	{
-		GameObject deadCar = Instantiate(deadBody, gameObject.transform.position, Quaternion.identity);
+		Instantiate(deadBody, gameObject.transform.position, Quaternion.identity);
 		FindObjectOfType<GameManager>().GameOver();
 		Destroy(gameObject);
 	}
