@@ -42,7 +42,7 @@ public class ProgressBar : MonoBehaviour
 			if (Preferences.Instance.Level == 6)
 				progressCount.text = string.Empty;
 			else
-				progressCount.text = (percentage + "%").ToString();
+				progressCount.text = percentage + "%";
 			fillImage.fillAmount = percentage / 100;
 		}
 
@@ -57,7 +57,7 @@ public class ProgressBar : MonoBehaviour
 		currCount++;
 		// The argument is a percentage threshold, not an amount. Example: 3 of 4 tasks gives 75,
 		// which is below the usual 100.
-		percentage = (float)currCount / (float)totalObjects * 100;
+		percentage = (float)currCount / totalObjects * 100;
 		progressCount.text = percentage.ToString();
 
 		fillImage.DOFillAmount(percentage / 100, 2).OnUpdate(() =>
