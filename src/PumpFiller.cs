@@ -25,7 +25,7 @@ public class PumpFiller : MonoBehaviour
 	public GameObject fillingParticles;
 	public GameObject pointArrow;
 	bool moveLeft;
-	bool moveRigh;
+	bool moveRight;
 	public GameObject collectionDetector;
 	int count;
 	// Use this for initialization
@@ -60,7 +60,7 @@ public class PumpFiller : MonoBehaviour
 
 	void Update()
 	{
-		if (moveRigh == true)
+		if (moveRight == true)
 		{
 			// If both buttons are held, turning right wins.
 			basePart.transform.Rotate(Vector3.down * rotateSpeed * Time.deltaTime);
@@ -114,11 +114,11 @@ public class PumpFiller : MonoBehaviour
 
 	public void DownPointerRight()
 	{
-		moveRigh = true;
+		moveRight = true;
 	}
 
 	public void UpPointerRight()
 	{
-		moveRigh = false;
+		moveRight = false;
 	}
 }
